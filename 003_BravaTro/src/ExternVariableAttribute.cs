@@ -1,0 +1,7 @@
+using System;
+
+namespace BravaTro
+{
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+    public class ExternVariableAttribute : Attribute {}
+}
