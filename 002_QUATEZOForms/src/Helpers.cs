@@ -1,4 +1,3 @@
-using QUATEZO.Bridge;
 using System;
 using System.Collections.Generic;
 using System.Linq;
