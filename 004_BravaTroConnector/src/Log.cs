@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using BravaTro;
-using BravaTro.ConfigSettings;
+using static BravaTro.ConfigSettings;
 
 internal class Log
 {
