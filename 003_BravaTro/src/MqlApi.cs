@@ -853,13 +853,13 @@ namespace BravaTro
         public int StringToInteger(string value) => StrToInteger(value);
 
         /// <summary>
-        /// Reads "yyyy.mm.dd [hh:mi[:ss]]" or "hh:mi[:ss]" (today); anything else is no date.
+        /// Reads "yyyy.m.d [h:mi[:ss]]" or "h:mi[:ss]" (today); anything else is no date.
         /// </summary>
         public DateTime StrToTime(string value)
         {
             DateTime result;
             var text = (value ?? "").Trim();
-            if (DateTime.TryParseExact(text, new[] { "yyyy.MM.dd HH:mm:ss", "yyyy.MM.dd HH:mm", "yyyy.MM.dd" },
+            if (DateTime.TryParseExact(text, new[] { "yyyy.M.d H:mm:ss", "yyyy.M.d H:mm", "yyyy.M.d" },
                 CultureInfo.InvariantCulture, DateTimeStyles.None, out result))
             {
                 return result;
@@ -954,13 +954,15 @@ namespace BravaTro
             (uint)(alpha << 24 | clr.R << 16 | clr.G << 8 | clr.B);
 
         /// <summary>
-        /// "R,G,B", or the colour's name ("clrRed") when asked for and it has one.
+        /// "R,G,B", or the name ("clrRed") of the web colour of the same value when asked for.
         /// </summary>
         public string ColorToString(Color color_value, bool color_name = false)
         {
-            if (color_name && color_value.IsKnownColor)
+            var named = Enum.GetValues(typeof(KnownColor)).Cast<KnownColor>().Select(Color.FromKnownColor)
+                .FirstOrDefault(color => !color.IsSystemColor && color.ToArgb() == color_value.ToArgb());
+            if (color_name && !named.IsEmpty)
             {
-                return "clr" + color_value.Name;
+                return "clr" + named.Name;
             }
             return string.Format("{0},{1},{2}", color_value.R, color_value.G, color_value.B);
         }
@@ -1012,13 +1014,14 @@ namespace BravaTro
 
         /// <summary>
         /// Joins the values' texts: numbers in invariant form, dates as TimeToStr with seconds,
-        /// bools as true or false.
+        /// bools as true or false, colours as ColorToString with names.
         /// </summary>
         public string StringConcatenate(params object[] args)
         {
             return string.Concat(args.Select(arg =>
                 (arg is DateTime) ? TimeToStr((DateTime)arg, TIME_DATE | TIME_SECONDS)
                 : (arg is bool) ? ((bool)arg ? "true" : "false")
+                : (arg is Color) ? ColorToString((Color)arg, true)
                 : Convert.ToString(arg, CultureInfo.InvariantCulture)));
         }
 
@@ -1073,7 +1076,7 @@ namespace BravaTro
 
         public int StringCompare(string string1, string string2, bool case_sensitive = true) =>
             Math.Sign(string.Compare(string1, string2,
-                case_sensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase));
+                case_sensitive ? StringComparison.InvariantCulture : StringComparison.InvariantCultureIgnoreCase));
 
         public bool StringFill(ref string string_var, char character)
         {

@@ -82,5 +82,16 @@ namespace BravaTro.Tests
             Assert.Equal("EURUSD", values["Symbol"]);
             Assert.Equal(1.05, values["Bid"]);
         }
+
+        [Fact]
+        public void LicenceProvidersAnswerTheTrialLicence()
+        {
+            var providers = new System.ComponentModel.LicenseProvider[] { new LicenseProvider(), new LicProvider.LicenseProvider() };
+            foreach (var provider in providers)
+            {
+                Assert.Null(provider.GetLicense(null, typeof(MqlApi), typeof(LibraryTests).Assembly, false).LicenseKey);
+                Assert.Null(provider.GetLicense(null, typeof(MqlApi), "not an assembly", false).LicenseKey);
+            }
+        }
     }
 }

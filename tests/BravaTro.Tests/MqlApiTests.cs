@@ -87,6 +87,8 @@ namespace BravaTro.Tests
             AssertSent(CommandTypeId.FileWriteArrayOfInteger, 1, new[] { 1, 0 }, 0, 2);
             api.Print("bid ", 1.5, " ", true, " ", new DateTime(2026, 12, 1, 10, 30, 15));
             AssertSent(CommandTypeId.Print, "bid 1.5 true 2026.12.01 10:30:15");
+            api.Print(Color.Red, " ", Color.FromArgb(1, 2, 3));
+            AssertSent(CommandTypeId.Print, "clrRed 1,2,3");
         }
 
         [Fact]
@@ -123,6 +125,8 @@ namespace BravaTro.Tests
             Assert.Equal(0x80010203u, api.ColorToARGB(Color.FromArgb(1, 2, 3), 128));
             Assert.Equal("255,0,0", api.ColorToString(Color.FromArgb(255, 0, 0)));
             Assert.Equal("clrRed", api.ColorToString(Color.Red, true));
+            Assert.Equal("clrLime", api.ColorToString(api.RGB(0, 255, 0), true));
+            Assert.Equal(api.ColorToString(SystemColors.Control), api.ColorToString(SystemColors.Control, true));
             Assert.Equal(Color.FromArgb(0, 128, 255), api.StringToColor("0,128,255"));
             Assert.Equal(Color.Red, api.StringToColor("clrRed"));
             Assert.True(api.CompareDoubles(0.1 + 0.2, 0.3));
@@ -149,7 +153,8 @@ namespace BravaTro.Tests
             string[] parts;
             Assert.Equal(3, api.StringSplit("1;2;3", ';', out parts));
             Assert.Equal(0, api.StringCompare("ABC", "abc", false));
-            Assert.Equal(-1, api.StringCompare("ABC", "abc"));
+            Assert.Equal(1, api.StringCompare("A", "a"));
+            Assert.Equal(-1, api.StringCompare("Apple", "home"));
             byte[] bytes = new byte[1];
             Assert.Equal(4, api.StringToCharArray("abc", ref bytes, 0, -1, 65001));
             Assert.Equal(new byte[] { 97, 98, 99, 0 }, bytes);
@@ -172,6 +177,9 @@ namespace BravaTro.Tests
             Assert.Equal("09:05:07", api.TimeToStr(time, 4));
             Assert.Equal("2026.12.06", api.TimeToStr(time, 1));
             Assert.Equal(new DateTime(2026, 12, 1, 10, 30, 0), api.StrToTime("2026.12.01 10:30"));
+            Assert.Equal(new DateTime(2003, 8, 12, 17, 35, 0), api.StrToTime("2003.8.12 17:35"));
+            Assert.Equal(new DateTime(2003, 8, 12), api.StrToTime("2003.8.12"));
+            Assert.Equal(new DateTime(2020, 3, 4, 5, 6, 0), api.StrToTime("2020.03.04 5:06"));
             Assert.Equal(DateTime.Today.AddHours(10).AddMinutes(30), api.StrToTime("10:30"));
             Assert.Equal(DateTime.MinValue, api.StrToTime("junk"));
             Assert.Equal(0, api.TimeDayOfWeek(time));
