@@ -954,11 +954,13 @@ namespace BravaTro
             (uint)(alpha << 24 | clr.R << 16 | clr.G << 8 | clr.B);
 
         /// <summary>
-        /// "R,G,B", or the name ("clrRed") of the web colour of the same value when asked for.
+        /// "R,G,B", or the name ("clrRed") of the web colour of the same value when asked for;
+        /// 255,0,255 is MQL4's clrMagenta, not Fuchsia.
         /// </summary>
         public string ColorToString(Color color_value, bool color_name = false)
         {
-            var named = Enum.GetValues(typeof(KnownColor)).Cast<KnownColor>().Select(Color.FromKnownColor)
+            var named = Enum.GetValues(typeof(KnownColor)).Cast<KnownColor>().Except(new[] { KnownColor.Fuchsia })
+                .Select(Color.FromKnownColor)
                 .FirstOrDefault(color => !color.IsSystemColor && color.ToArgb() == color_value.ToArgb());
             if (color_name && !named.IsEmpty)
             {

@@ -126,6 +126,7 @@ namespace BravaTro.Tests
             Assert.Equal("255,0,0", api.ColorToString(Color.FromArgb(255, 0, 0)));
             Assert.Equal("clrRed", api.ColorToString(Color.Red, true));
             Assert.Equal("clrLime", api.ColorToString(api.RGB(0, 255, 0), true));
+            Assert.Equal("clrMagenta", api.ColorToString(api.RGB(255, 0, 255), true));
             Assert.Equal(api.ColorToString(SystemColors.Control), api.ColorToString(SystemColors.Control, true));
             Assert.Equal(Color.FromArgb(0, 128, 255), api.StringToColor("0,128,255"));
             Assert.Equal(Color.Red, api.StringToColor("clrRed"));
