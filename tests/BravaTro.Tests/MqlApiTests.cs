@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Runtime.InteropServices;
 using BravaTro.Arrays;
 using Xunit;
 
@@ -216,6 +217,16 @@ namespace BravaTro.Tests
             Assert.Equal(1, api.ArrayCompare(new[] { 1, 2, 0 }, new[] { 1, 2 }));
             Assert.Equal(-2, api.ArrayCompare(new[] { 1 }, new[] { 1.0 }));
             Assert.Equal(3, api.ArrayResize(growing, 3));
+            Assert.Equal(2, api.ArrayResize(new CSharpMqlArray<double>(null), 2));
+            var cells = GCHandle.Alloc(new[] { 0, 1, 2, 3, 4, 5 }, GCHandleType.Pinned);
+            try
+            {
+                Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, new MqlPtrArray<int>(cells.AddrOfPinnedObject(), new[] { 2, 3 }));
+            }
+            finally
+            {
+                cells.Free();
+            }
         }
     }
 }

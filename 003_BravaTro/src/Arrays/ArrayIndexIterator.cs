@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace BravaTro.Arrays {
     /// <summary>
@@ -20,9 +21,9 @@ namespace BravaTro.Arrays {
             stack.Push(0);
 
             while (true) {
-                // The top of the stack is the index in the innermost dimension pushed so far, so
-                // Rank - Count is that dimension's number.
-                bool isCurrentDimIndexValid = (stack.Peek() < _array.GetLength(_array.Rank - stack.Count));
+                // The bottom of the stack is the index in the first dimension, so the top is the
+                // index in dimension Count - 1.
+                bool isCurrentDimIndexValid = (stack.Peek() < _array.GetLength(stack.Count - 1));
 
                 if (!isCurrentDimIndexValid) {
                     // An exhausted dimension is dropped, and the outer index is then advanced
@@ -35,9 +36,9 @@ namespace BravaTro.Arrays {
                 }
 
                 if (stack.Count == _array.Rank) {
-                    // Stack.ToArray returns top first, so the innermost index lands last, giving
-                    // row-major order such as [0,0], [0,1], [1,0].
-                    yield return stack.ToArray();
+                    // Reversed, the stack lists the first dimension first; the last index varies
+                    // fastest, giving row-major order such as [0,0], [0,1], [1,0].
+                    yield return stack.Reverse().ToArray();
                 }
 
                 if (stack.Count == 0) {

@@ -40,9 +40,9 @@ namespace BravaTro.Arrays {
 
         public CSharpMqlArray(Array array) {
             if (array == null) {
-                // A null source becomes an empty object array, so Length is 0 and Copy returns 0
-                // instead of throwing.
-                array = new object[0];
+                // A null source becomes an empty array of TValue, so Length is 0, Copy returns 0
+                // instead of throwing, and Resize can grow it.
+                array = new TValue[0];
             }
             _array = array;
             _isAsSeries = false;
