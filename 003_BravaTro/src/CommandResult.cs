@@ -40,10 +40,14 @@ namespace BravaTro
         public CommandResult Get(Command.IdType commandId, TimeSpan timeout)
         {
             lock (_queue){
-                if (!_queue.ContainsKey(commandId)) {
-                    // There is a single wait, so a pulse for another command ends it early and
-                    // null is returned even if time remains.
-                    System.Threading.Monitor.Wait(_queue, timeout);
+                DateTime deadline = DateTime.UtcNow + timeout;
+                // A pulse for another command ends a wait, so it is repeated until this ID's
+                // result is in or the time is up.
+                while (!_queue.ContainsKey(commandId)) {
+                    TimeSpan left = deadline - DateTime.UtcNow;
+                    if (left <= TimeSpan.Zero || !System.Threading.Monitor.Wait(_queue, left)) {
+                        break;
+                    }
                 }
                 CommandResult result = null;
                 if (_queue.TryGetValue(commandId, out result)) {

@@ -52,7 +52,7 @@ namespace BravaTro
             var command = new Command(typeId, parameters);
             _commands.Add(command);
             CommandResult result;
-            // A wait can end early when another result is posted, so it is repeated.
+            // A wait gives up after a second, so it is repeated.
             while ((result = _results.Get(command.Id, TimeSpan.FromSeconds(1))) == null)
             {
             }

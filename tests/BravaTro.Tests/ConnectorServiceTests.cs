@@ -51,6 +51,18 @@ namespace BravaTro.Tests
         }
 
         [Fact]
+        public void ResultWaitOutlastsAnotherCommandsResult()
+        {
+            var results = new CommandResultQueue();
+            var waiting = System.Threading.Tasks.Task.Run(() => results.Get(new Command.IdType(1), TimeSpan.FromSeconds(10)));
+            System.Threading.Thread.Sleep(200);
+            results.Post(new CommandResult(new Command.IdType(2), "other", null));
+            System.Threading.Thread.Sleep(200);
+            results.Post(new CommandResult(new Command.IdType(1), "mine", null));
+            Assert.Equal("mine", waiting.Result?.ReturnValue);
+        }
+
+        [Fact]
         public void ExternVariableIsSetAndRead()
         {
             var service = Construct("TestExperts.BarsExpert");
