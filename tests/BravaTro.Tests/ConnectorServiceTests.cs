@@ -120,6 +120,7 @@ namespace BravaTro.Tests
         [Fact]
         public void AppDomainServiceClientRunsTheExpert()
         {
+            new AppDomainServiceClient().Dispose();
             using (var client = new AppDomainServiceClient())
             {
                 var service = client.GetService();

@@ -61,9 +61,12 @@ namespace BravaTro.ServiceClients
 		{
 			try
 			{
-				// If GetService was never called the domain is still null here, and Unload is
-				// given null.
-				AppDomain.Unload(_appDomain);
+				// If GetService was never called the domain is still null, and there is nothing to
+				// unload.
+				if (_appDomain != null)
+				{
+					AppDomain.Unload(_appDomain);
+				}
 			}
 			catch (System.ServiceModel.CommunicationObjectFaultedException)
 			{

@@ -47,10 +47,13 @@ namespace BravaTro.ServiceClients
 		/// </summary>
 		public void Dispose()
 		{
+			// A channel that was never created is not opened only to be disposed.
+			if (!_service.IsValueCreated)
+			{
+				return;
+			}
 			try
 			{
-				// Calling GetService here opens a channel if none was created yet, only to dispose
-				// it.
 				IConnectorService service = GetService();
 				((IClientChannel)service).Dispose();
 			}
