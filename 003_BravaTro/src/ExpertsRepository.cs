@@ -56,10 +56,10 @@ namespace BravaTro {
         }
 
         IEnumerable<ExpertDescriptor> QueryFiltered(Func<Type, bool> typePredicate) {
-            // The sequence is lazy, so each enumeration creates new parts and new Lazy wrappers.
-            // Instances are not shared between enumerations.
+            // The parts are listed inside FusionLog, so a type-load error gets its message; each
+            // enumeration wraps them in new Lazy wrappers over the same parts.
             return (FusionLog<IEnumerable<ExpertDescriptor>>(() =>
-                    QueryUnfiltered(typePredicate)))
+                    QueryUnfiltered(typePredicate).ToArray()))
                 .Select(e => new ExpertDescriptor {
                     ExpertType = e.ExpertType,
                     Constructor = new Lazy<IExpertAdvisor>(() => 

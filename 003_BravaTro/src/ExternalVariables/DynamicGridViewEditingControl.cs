@@ -222,6 +222,7 @@ namespace BravaTro.ExternalVariables
                 ColorValue = colorDialog.Color;
                 OnValueChanged();
             }
+            colorDialog.Dispose();
         }
 
         public event EventHandler ValueChanged;
