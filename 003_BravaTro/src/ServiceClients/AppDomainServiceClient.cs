@@ -1,6 +1,7 @@
 namespace BravaTro.ServiceClients
 {
 	using System;
+	using System.Collections.Generic;
 	using System.IO;
 
 	/// <summary>
@@ -10,10 +11,10 @@ namespace BravaTro.ServiceClients
 		IDisposable
 	{
 		/// <summary>
-		/// Null until the service is first requested, because the domain is only created inside
-		/// CreateService.
+		/// Every domain CreateService has made, so Dispose unloads each one; empty until the service
+		/// is first requested.
 		/// </summary>
-		private AppDomain _appDomain;
+		private readonly List<AppDomain> _appDomains = new List<AppDomain>();
 		private readonly Lazy<IConnectorService> _service;
 
 		/// <summary>
@@ -46,11 +47,12 @@ namespace BravaTro.ServiceClients
 			setup.ApplicationBase = LibraryDirPath();
 			// The service instance lives in this domain and is reached through a proxy; unloading
 			// the domain ends it.
-			_appDomain = AppDomain.CreateDomain("ConnectorService", null, setup);
+			AppDomain appDomain = AppDomain.CreateDomain("ConnectorService", null, setup);
+			_appDomains.Add(appDomain);
 			Type serviceType = typeof(ConnectorService);
 			// The cast only succeeds if ConnectorService can be marshaled across domains by
 			// reference or by value.
-			IConnectorService service = (IConnectorService)_appDomain.CreateInstanceAndUnwrap(
+			IConnectorService service = (IConnectorService)appDomain.CreateInstanceAndUnwrap(
 				serviceType.Assembly.FullName, serviceType.FullName);
 			return service;
 		}
@@ -61,11 +63,10 @@ namespace BravaTro.ServiceClients
 		{
 			try
 			{
-				// If GetService was never called the domain is still null, and there is nothing to
-				// unload.
-				if (_appDomain != null)
+				// If no service was ever created the list is empty, and there is nothing to unload.
+				foreach (AppDomain appDomain in _appDomains)
 				{
-					AppDomain.Unload(_appDomain);
+					AppDomain.Unload(appDomain);
 				}
 			}
 			catch (System.ServiceModel.CommunicationObjectFaultedException)
