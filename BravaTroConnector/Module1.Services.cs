@@ -12,18 +12,18 @@ internal partial class Module1
 {
     private static int lastProgramId;
 
-    internal static unsafe ConnectorServiceWrapper* ConstructConnectorServiceWrapper(ConnectorServiceWrapper* t,
+    internal static unsafe ConnectorServiceWrapper* ConstructConnectorServiceWrapper(ConnectorServiceWrapper* wrapper,
         string className, string assemblyName)
     {
-        ServiceClientRoot* clientRoot = mql4net_CreateClientHandle((ServiceClientRoot*)t);
-        ConnectorServiceRoot* serviceRoot = mql4net_CreateGCHandle((ConnectorServiceRoot*)((byte*)t + 4));
+        ServiceClientRoot* clientRoot = mql4net_CreateClientHandle((ServiceClientRoot*)wrapper);
+        ConnectorServiceRoot* serviceRoot = mql4net_CreateGCHandle((ConnectorServiceRoot*)((byte*)wrapper + 4));
         IServiceClient client = CreateServiceClient();
         Log.Debug(string.Format("{0} runs expert '{1}' from '{2}'.", client.GetType().Name, className, assemblyName));
         mql4net_SetClientToHandle(clientRoot, client);
         IConnectorService service = client.GetService();
         mql4net_SetServiceToHandle(serviceRoot, service);
         service.Construct(className, assemblyName);
-        return t;
+        return wrapper;
     }
 
     /// <summary>
@@ -56,20 +56,20 @@ internal partial class Module1
     /// <summary>
     /// Disposes the client (an AppDomain is unloaded), frees both handles and the memory.
     /// </summary>
-    internal static unsafe void DestroyConnectorServiceWrapper(ConnectorServiceWrapper* t)
+    internal static unsafe void DestroyConnectorServiceWrapper(ConnectorServiceWrapper* wrapper)
     {
-        mql4net_GetClientFromHandle((ServiceClientRoot*)t).Dispose();
-        mql4net_DestroyClientHandle((ServiceClientRoot*)t);
-        mql4net_DestroyGCHandle((ConnectorServiceRoot*)((byte*)t + 4));
-        delete((void*)t);
+        mql4net_GetClientFromHandle((ServiceClientRoot*)wrapper).Dispose();
+        mql4net_DestroyClientHandle((ServiceClientRoot*)wrapper);
+        mql4net_DestroyGCHandle((ConnectorServiceRoot*)((byte*)wrapper + 4));
+        delete(wrapper);
     }
 
     /// <summary>
     /// Destroys every wrapper of the map that the native object holds, and frees its handle.
     /// </summary>
-    internal static unsafe void gx(std.NativeObject* p)
+    internal static unsafe void DestroyWrappers(std.NativeObject* map)
     {
-        GCHandle handle = GCHandle.FromIntPtr((IntPtr)p->Handle);
+        GCHandle handle = GCHandle.FromIntPtr((IntPtr)map->Handle);
         var wrappers = (Dictionary<int, IntPtr>)handle.Target;
         lock (wrappers)
         {
@@ -80,7 +80,7 @@ internal partial class Module1
             wrappers.Clear();
         }
         handle.Free();
-        p->Handle = 0;
+        map->Handle = 0;
     }
 
     /// <summary>

@@ -80,9 +80,9 @@ internal partial class Module1
     /// <summary>
     /// The C++ operator new and delete, on the process heap.
     /// </summary>
-    internal static unsafe void* @new(uint p0) => (void*)Marshal.AllocHGlobal((int)p0);
+    internal static unsafe void* @new(uint size) => (void*)Marshal.AllocHGlobal((int)size);
 
-    internal static unsafe void delete(void* p0) => Marshal.FreeHGlobal((IntPtr)p0);
+    internal static unsafe void delete(void* memory) => Marshal.FreeHGlobal((IntPtr)memory);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged)]
@@ -136,17 +136,17 @@ internal partial class Module1
     /// The wrapper is 8 bytes, and its service handle sits 4 bytes in. Every forwarder below reads
     /// the service from that offset, so the offset must match the layout allocated in mql4net_Init.
     /// </summary>
-    internal static unsafe BravaTro.Command mql4net_ReadCommand(ConnectorServiceWrapper* t) => mql4net_GetServiceFromHandle(
-        (ConnectorServiceRoot*)((byte*)t + 4)).ReadCommand();
+    internal static unsafe Command mql4net_ReadCommand(ConnectorServiceWrapper* wrapper) => mql4net_GetServiceFromHandle(
+        (ConnectorServiceRoot*)((byte*)wrapper + 4)).ReadCommand();
 
     internal static unsafe void PayloadToObjectDateTime(long* @out, object @in)
     {
         // Unboxing requires a boxed DateTime. Any other type throws InvalidCastException, and null
         // throws NullReferenceException.
-        System.DateTime dateTime = (System.DateTime)@in;
+        DateTime dateTime = (DateTime)@in;
         // DateTime.MinValue is sent as 0, and mql4net_PayloadToDateTimeUnmanaged turns 0 back into
         // MinValue, so the round trip keeps the "no date" case.
-        if (dateTime.Equals(System.DateTime.MinValue))
+        if (dateTime.Equals(DateTime.MinValue))
         {
             *@out = 0L;
         }
@@ -155,8 +155,8 @@ internal partial class Module1
             // The value is whole seconds since 1970-01-01, with no time-zone conversion. For
             // example, 1970-01-02 00:00:30 gives 86430. The cast to long drops fractional seconds
             // toward zero, and dates before 1970 give negative values.
-            System.DateTime dateTime2 = new System.DateTime(1970, 1, 1, 0, 0, 0, dateTime.Kind);
-            TimeSpan timeSpan = dateTime.Subtract(dateTime2);
+            DateTime startDate = new DateTime(1970, 1, 1, 0, 0, 0, dateTime.Kind);
+            TimeSpan timeSpan = dateTime.Subtract(startDate);
             *@out = (long)timeSpan.TotalSeconds;
         }
     }
@@ -216,8 +216,7 @@ internal partial class Module1
         {
             num = 1;
         }
-        int num2 = num;
-        *(sbyte*)@out = (sbyte)num2;
+        *@out = (byte)num;
     }
 
     /// <summary>
@@ -226,7 +225,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void PayloadToObjectInteger(int* @out, object @in)
     {
-        *(int*)@out = (int)@in;
+        *@out = (int)@in;
     }
 
     /// <summary>
@@ -234,138 +233,137 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void PayloadToObjectDouble(double* @out, object @in)
     {
-        *(double*)@out = (double)@in;
+        *@out = (double)@in;
     }
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static unsafe ServiceClientRoot* mql4net_CreateClientHandle(ServiceClientRoot* t)
+    internal static unsafe ServiceClientRoot* mql4net_CreateClientHandle(ServiceClientRoot* root)
     {
         // Allocates an empty handle so the slot exists before any client is attached. The target
         // is filled in later by mql4net_SetClientToHandle, and the handle must be released through
         // mql4net_DestroyClientHandle.
-        System.IntPtr intPtr = (System.IntPtr)GCHandle.Alloc(null);
-        *(int*)t = (int)intPtr;
-        return t;
+        IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
+        *(int*)root = (int)intPtr;
+        return root;
     }
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void mql4net_DestroyClientHandle(ServiceClientRoot* t)
+    internal static unsafe void mql4net_DestroyClientHandle(ServiceClientRoot* root)
     {
         // The slot holds the handle as a 32-bit value, and it is widened back to IntPtr here.
-        System.IntPtr intPtr = new System.IntPtr(*(int*)t);
+        IntPtr intPtr = new IntPtr(*(int*)root);
         GCHandle gcHandle = (GCHandle)intPtr;
         // Freed before the slot is zeroed, so the slot no longer carries the value of a handle
         // that has been released.
         gcHandle.Free();
-        *(int*)t = 0;
+        *(int*)root = 0;
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe ServiceClientRoot* mql4net_SetClientToHandle(ServiceClientRoot* @as, IServiceClient t)
+    internal static unsafe ServiceClientRoot* mql4net_SetClientToHandle(ServiceClientRoot* root, IServiceClient client)
     {
-        System.IntPtr intPtr = new System.IntPtr(*(int*)@as);
+        IntPtr intPtr = new IntPtr(*(int*)root);
         GCHandle gcHandle = (GCHandle)intPtr;
         // Only the target changes, so the handle value in the slot stays the same. Reattaching a
         // different client therefore needs no new allocation.
-        gcHandle.Target = t;
-        return @as;
+        gcHandle.Target = client;
+        return root;
     }
 
     [SecuritySafeCritical]
-    internal static unsafe IServiceClient mql4net_GetClientFromHandle(ServiceClientRoot* t) => (IServiceClient)GCHandle.FromIntPtr(
-        (System.IntPtr)(*(int*)t)).Target;
+    internal static unsafe IServiceClient mql4net_GetClientFromHandle(ServiceClientRoot* root) => (IServiceClient)GCHandle.FromIntPtr(
+        (IntPtr)(*(int*)root)).Target;
 
     [SecuritySafeCritical]
-    internal static unsafe IConnectorService mql4net_GetServiceFromHandle(ConnectorServiceRoot* t) => (IConnectorService)GCHandle.FromIntPtr(
-        (System.IntPtr)(*(int*)t)).Target;
+    internal static unsafe IConnectorService mql4net_GetServiceFromHandle(ConnectorServiceRoot* root) => (IConnectorService)GCHandle.FromIntPtr(
+        (IntPtr)(*(int*)root)).Target;
 
     [DebuggerStepThrough]
     [SecuritySafeCritical]
-    internal static unsafe ConnectorServiceRoot* mql4net_CreateGCHandle(ConnectorServiceRoot* t)
+    internal static unsafe ConnectorServiceRoot* mql4net_CreateGCHandle(ConnectorServiceRoot* root)
     {
         // Allocates an empty handle so the slot exists before any service is attached. The target
         // is filled in later by mql4net_SetServiceToHandle, and the handle must be released
         // through mql4net_DestroyGCHandle.
-        System.IntPtr intPtr = (System.IntPtr)GCHandle.Alloc(null);
-        *(int*)t = (int)intPtr;
-        return t;
+        IntPtr intPtr = (IntPtr)GCHandle.Alloc(null);
+        *(int*)root = (int)intPtr;
+        return root;
     }
 
     [SecurityCritical]
     [DebuggerStepThrough]
-    internal static unsafe void mql4net_DestroyGCHandle(ConnectorServiceRoot* t)
+    internal static unsafe void mql4net_DestroyGCHandle(ConnectorServiceRoot* root)
     {
-        System.IntPtr intPtr = new System.IntPtr(*(int*)t);
+        IntPtr intPtr = new IntPtr(*(int*)root);
         GCHandle gcHandle = (GCHandle)intPtr;
         // Freed before the slot is zeroed, so the slot no longer carries the value of a handle
         // that has been released.
         gcHandle.Free();
-        *(int*)t = 0;
+        *(int*)root = 0;
     }
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe ConnectorServiceRoot* mql4net_SetServiceToHandle(ConnectorServiceRoot* @as, IConnectorService t)
+    internal static unsafe ConnectorServiceRoot* mql4net_SetServiceToHandle(ConnectorServiceRoot* root, IConnectorService service)
     {
-        System.IntPtr intPtr = new System.IntPtr(*(int*)@as);
+        IntPtr intPtr = new IntPtr(*(int*)root);
         GCHandle gcHandle = (GCHandle)intPtr;
         // Only the target changes, so the handle value in the slot stays the same. Reattaching a
         // different service therefore needs no new allocation.
-        gcHandle.Target = t;
-        return @as;
+        gcHandle.Target = service;
+        return root;
     }
 
-    internal static unsafe void mql4net_PostCommandResult(ConnectorServiceWrapper* t, CommandResult result) => mql4net_GetServiceFromHandle(
-        (ConnectorServiceRoot*)((byte*)t + 4)).PostCommandResult(result);
+    internal static unsafe void mql4net_PostCommandResult(ConnectorServiceWrapper* wrapper, CommandResult result) => mql4net_GetServiceFromHandle(
+        (ConnectorServiceRoot*)((byte*)wrapper + 4)).PostCommandResult(result);
 
     /// <summary>
     /// The event handlers all resolve the service from the wrapper on each call, so they see
     /// whatever target the handle holds at that moment.
     /// </summary>
-    internal static unsafe void mql4net_OnInit(ConnectorServiceWrapper* t) => mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)t + 4)).OnInit();
+    internal static unsafe void mql4net_OnInit(ConnectorServiceWrapper* wrapper) => mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)wrapper + 4)).OnInit();
 
-    internal static unsafe void mql4net_OnStart(ConnectorServiceWrapper* t) => mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)t + 4)).OnStart();
+    internal static unsafe void mql4net_OnStart(ConnectorServiceWrapper* wrapper) => mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)wrapper + 4)).OnStart();
 
-    internal static unsafe void mql4net_OnDeinit(ConnectorServiceWrapper* t) => mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)t + 4))
+    internal static unsafe void mql4net_OnDeinit(ConnectorServiceWrapper* wrapper) => mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)wrapper + 4))
         .OnDeinit();
 
-    internal static unsafe void mql4net_OnChartEvent(ConnectorServiceWrapper* t, int id, long lparam, double dparam
-        , string sparam) => mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)t + 4)).OnChartEvent(id, lparam, dparam, sparam);
+    internal static unsafe void mql4net_OnChartEvent(ConnectorServiceWrapper* wrapper, int id, long lparam, double dparam
+        , string sparam) => mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)wrapper + 4)).OnChartEvent(id, lparam, dparam, sparam);
 
-    internal static unsafe void mql4net_OnTester(ConnectorServiceWrapper* t) => mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)t + 4)).OnTester();
+    internal static unsafe void mql4net_OnTester(ConnectorServiceWrapper* wrapper) => mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)wrapper + 4)).OnTester();
 
-    internal static unsafe void mql4net_OnTimer(ConnectorServiceWrapper* t) => mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)t + 4)).OnTimer();
+    internal static unsafe void mql4net_OnTimer(ConnectorServiceWrapper* wrapper) => mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)wrapper + 4)).OnTimer();
 
-    internal static unsafe int mql4net_PeekNextCommandTypeId(ConnectorServiceWrapper* t) => Convert.ToInt32(
-        mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)t + 4)).PeekNextCommandTypeId());
+    internal static unsafe int mql4net_PeekNextCommandTypeId(ConnectorServiceWrapper* wrapper) => Convert.ToInt32(
+        mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)wrapper + 4)).PeekNextCommandTypeId());
 
-    internal static unsafe int mql4net_NextCommandArrayParamLength(ConnectorServiceWrapper* t, int parameterIndex) =>
-        mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)t + 4)).NextCommandArrayParamLength(parameterIndex);
+    internal static unsafe int mql4net_NextCommandArrayParamLength(ConnectorServiceWrapper* wrapper, int parameterIndex) =>
+        mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)wrapper + 4)).NextCommandArrayParamLength(parameterIndex);
 
-    internal static unsafe int mql4net_NextCommandStringParamLength(ConnectorServiceWrapper* t, int parameterIndex) =>
-        mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)t + 4)).NextCommandStringParamLength(parameterIndex);
+    internal static unsafe int mql4net_NextCommandStringParamLength(ConnectorServiceWrapper* wrapper, int parameterIndex) =>
+        mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)wrapper + 4)).NextCommandStringParamLength(parameterIndex);
 
-    internal static unsafe void mql4net_SetProperty(ConnectorServiceWrapper* t, string name, object value)
+    internal static unsafe void mql4net_SetProperty(ConnectorServiceWrapper* wrapper, string name, object value)
     {
-        mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)t + 4)).SetProperty(name, value);
+        mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)wrapper + 4)).SetProperty(name, value);
     }
 
-    internal static unsafe object mql4net_GetProperty(ConnectorServiceWrapper* t, string name) => mql4net_GetServiceFromHandle(
-        (ConnectorServiceRoot*)((byte*)t + 4)).GetProperty(name);
+    internal static unsafe object mql4net_GetProperty(ConnectorServiceWrapper* wrapper, string name) => mql4net_GetServiceFromHandle(
+        (ConnectorServiceRoot*)((byte*)wrapper + 4)).GetProperty(name);
 
-    internal static unsafe int mql4net_GetPropertyArrayLength(ConnectorServiceWrapper* t, string name) =>
-        mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)t + 4)).GetPropertyArrayLength(name);
+    internal static unsafe int mql4net_GetPropertyArrayLength(ConnectorServiceWrapper* wrapper, string name) =>
+        mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)wrapper + 4)).GetPropertyArrayLength(name);
 
-    internal static unsafe int mql4net_GetPropertyStringLength(ConnectorServiceWrapper* t, string name) =>
-        mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)t + 4)).GetPropertyStringLength(name);
+    internal static unsafe int mql4net_GetPropertyStringLength(ConnectorServiceWrapper* wrapper, string name) =>
+        mql4net_GetServiceFromHandle((ConnectorServiceRoot*)((byte*)wrapper + 4)).GetPropertyStringLength(name);
 
-    internal static BravaTro.Command.IdType mql4net_CreateCommandIdType(int commandId)
+    internal static Command.IdType mql4net_CreateCommandIdType(int commandId)
     {
-        BravaTro.Command.IdType result = new BravaTro.Command.IdType(commandId);
-        return result;
+        return new Command.IdType(commandId);
     }
 
     /// <summary>
@@ -378,8 +376,8 @@ internal partial class Module1
         {
             return DateTime.MinValue;
         }
-        System.DateTime dateTime = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified);
-        return dateTime.AddSeconds((double)@in);
+        DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified);
+        return dateTime.AddSeconds(@in);
     }
 
     /// <summary>
@@ -392,7 +390,7 @@ internal partial class Module1
         {
             return null;
         }
-        System.IntPtr intPtr = new IntPtr((void*)@in);
+        IntPtr intPtr = new IntPtr(@in);
         return Marshal.PtrToStringUni(intPtr);
     }
 
@@ -409,8 +407,8 @@ internal partial class Module1
         }
         else
         {
-            System.DateTime dateTime = new System.DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified);
-            result = dateTime.AddSeconds((double)@in);
+            DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified);
+            result = dateTime.AddSeconds(@in);
         }
         return result;
     }
@@ -443,8 +441,7 @@ internal partial class Module1
         {
             num = 1;
         }
-        int num2 = num;
-        *(sbyte*)@out = (sbyte)num2;
+        *@out = (byte)num;
     }
 
     internal static object mql4net_PayloadToBoolUnmanaged(byte @in)
@@ -459,7 +456,7 @@ internal partial class Module1
         {
             num = 1;
         }
-        return (byte)num != 0;
+        return num != 0;
     }
 
     internal static unsafe int mql4net_Init(int programId, char* className, char* assemblyName)
@@ -473,19 +470,19 @@ internal partial class Module1
             {
                 return -1;
             }
-            string id = mql4net_PayloadToStringUnmanaged(className);
+            string typeName = mql4net_PayloadToStringUnmanaged(className);
             string libraryName = mql4net_PayloadToStringUnmanaged(assemblyName);
             // Two 4-byte slots. The forwarders read the service handle at offset 4, so changing
             // this size or the field order breaks every forwarder that adds 4 to the wrapper
             // pointer.
-            ConnectorServiceWrapper* ptr2 = (ConnectorServiceWrapper*)@new(8u);
-            bool lVar5 = false;
+            ConnectorServiceWrapper* memory = (ConnectorServiceWrapper*)@new(8u);
+            bool constructed = false;
             ConnectorServiceWrapper* connectorServiceWrapper;
             try
             {
-                if (ptr2 != null)
+                if (memory != null)
                 {
-                    connectorServiceWrapper = ConstructConnectorServiceWrapper(ptr2, id, libraryName);
+                    connectorServiceWrapper = ConstructConnectorServiceWrapper(memory, typeName, libraryName);
                 }
                 else
                 {
@@ -494,13 +491,13 @@ internal partial class Module1
                 // Set only after the constructor returns. If the constructor throws, the finally
                 // block frees the raw block so it does not leak, and the exception goes on to the
                 // outer catch, which returns -10.
-                lVar5 = true;
+                constructed = true;
             }
             finally
             {
-                if (!lVar5)
+                if (!constructed)
                 {
-                    delete((void*)ptr2);
+                    delete(memory);
                 }
             }
             // Registered only after construction has finished, so the repository never holds a
@@ -508,7 +505,7 @@ internal partial class Module1
             ServicesRepository.Instance().Add(programId, connectorServiceWrapper);
             return 0;
         }
-        catch (System.Exception ex)
+        catch (Exception ex)
         {
             Log.Error(ex);
             return -10;
@@ -526,7 +523,7 @@ internal partial class Module1
             ServicesRepository.Instance().Remove(programId);
             result = 0;
         }
-        catch (System.Exception ex)
+        catch (Exception ex)
         {
             Log.Error(ex);
             result = -10;
@@ -641,7 +638,7 @@ internal partial class Module1
         }
         else
         {
-            System.IntPtr intPtr = new IntPtr((void*)@in);
+            IntPtr intPtr = new IntPtr(@in);
             result = Marshal.PtrToStringUni(intPtr);
         }
         return result;

@@ -84,8 +84,8 @@ internal class ServicesRepository : IDisposable
         // The null check and the reset below make repeated Dispose calls harmless.
         if (p != null)
         {
-            Module1.gx((std.NativeObject*)p);
-            Module1.delete((void*)p);
+            Module1.DestroyWrappers((std.NativeObject*)p);
+            Module1.delete(p);
         }
 
         m_services = null;
@@ -96,7 +96,7 @@ internal class ServicesRepository : IDisposable
         return new ServicesRepository();
     }
 
-    protected virtual void Dispose([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
+    protected virtual void Dispose(bool disposing)
     {
         // Native memory is released only through Dispose(true).
         if (disposing)
@@ -108,7 +108,7 @@ internal class ServicesRepository : IDisposable
     public void Dispose()
     {
         Dispose(true);
-        System.GC.SuppressFinalize(this);
+        GC.SuppressFinalize(this);
     }
 }
 
