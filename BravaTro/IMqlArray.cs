@@ -139,8 +139,7 @@ namespace BravaTro
         {
             // The non-generic enumerator reuses the typed one, so derived classes implement
             // enumeration once.
-            IEnumerator<TValue> enumerator = GetEnumerator();
-            return enumerator;
+            return GetEnumerator();
         }
 
         #endregion

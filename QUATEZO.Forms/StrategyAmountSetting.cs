@@ -11,7 +11,7 @@ namespace QUATEZO.Forms
         /// Forward and absent mode ProAmount.
         /// </summary>
         [JsonProperty(DefaultValueHandling = DefaultValueHandling.Populate)]
-        [System.ComponentModel.DefaultValue(1)]
+        [System.ComponentModel.DefaultValue(StrategyDirection.Forward)]
         public StrategyDirection direction { get; set; }
 
         [JsonProperty(DefaultValueHandling = DefaultValueHandling.Populate)]

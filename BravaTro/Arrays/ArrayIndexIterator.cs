@@ -51,8 +51,7 @@ namespace BravaTro.Arrays {
         }
 
         IEnumerator IEnumerable.GetEnumerator() {
-            IEnumerator<int[]> enumerator = this.GetEnumerator();
-            return enumerator;
+            return GetEnumerator();
         }
     }
 }

@@ -74,9 +74,9 @@ namespace BravaTro.Arrays {
                     }
                     // The reversal works on a clone, so any Array previously handed out by ToArray
                     // keeps its old order.
-                    var newAnsSeriesArray = (Array) _array.Clone();
-                    Array.Reverse(newAnsSeriesArray);
-                    _array = newAnsSeriesArray;
+                    var newAsSeriesArray = (Array) _array.Clone();
+                    Array.Reverse(newAsSeriesArray);
+                    _array = newAsSeriesArray;
                     // Only the flag flips, so reversing twice restores the original order and
                     // IsAsSeries = false on a fresh array does nothing.
                     _isAsSeries = value;

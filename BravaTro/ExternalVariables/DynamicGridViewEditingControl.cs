@@ -97,7 +97,7 @@ namespace BravaTro.ExternalVariables
         }
 
         /// <summary>
-        /// Hides all edit controls expect the one which is used to edit value of
+        /// Hides all edit controls except the one which is used to edit value of
         /// corresponding type.
         /// </summary>
         /// <param name="editor">Editor control which to show.</param>
